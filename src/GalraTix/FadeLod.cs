@@ -134,11 +134,11 @@ public class FadeLod : MonoBehaviour
 						fade = true;
 						// For example, with start 25, end 50 and distance 40:
 						// (1600-625)/(2500-625) = 0.52. After the clamp and 1-x inversion, alpha
-						// ends up 0.52.
+						// ends up 0.48, the same value as the scale.
 						float alpha = (dist - lodDistStart) / (lodDistEnd - lodDistStart);	
 						alpha = UtilsMath.ClampValue(1.0f - alpha, 0.0f, 1.0f);
 						
-						SetAlphaValue(1.0f - alpha);
+						SetAlphaValue(alpha);
 					}
 					
 					if (scaleFade)
