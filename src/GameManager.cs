@@ -207,21 +207,21 @@ public class GameManager : MonoBehaviour
 		{
 			if (gameMode == "TDM")
 			{
-				int idz = Random.Range(0, room.team_1.spawnPoints.Count);
-				player.shooter = Instantiate(aiPlayerPrefab, room.team_1.spawnPoints[idz].position, room.team_1.spawnPoints[idz].rotation) as GameObject;
+				int spawnIdx = Random.Range(0, room.team_1.spawnPoints.Count);
+				player.shooter = Instantiate(aiPlayerPrefab, room.team_1.spawnPoints[spawnIdx].position, room.team_1.spawnPoints[spawnIdx].rotation) as GameObject;
 				player.shooter.name = player.name;
 			}
 			else
 			{
-				int idz = Random.Range(0, room.allSpawnPoints.Count);
-				player.shooter = Instantiate(aiPlayerPrefab, room.allSpawnPoints[idz].position, room.allSpawnPoints[idz].rotation) as GameObject;
+				int spawnIdx = Random.Range(0, room.allSpawnPoints.Count);
+				player.shooter = Instantiate(aiPlayerPrefab, room.allSpawnPoints[spawnIdx].position, room.allSpawnPoints[spawnIdx].rotation) as GameObject;
 				player.shooter.name = player.name;
 			}
 		}
 		else
 		{
-			int idz = Random.Range(0, room.team_2.spawnPoints.Count);
-			player.shooter = Instantiate(aiPlayerPrefab, room.team_2.spawnPoints[idz].position, room.team_2.spawnPoints[idz].rotation) as GameObject;
+			int spawnIdx = Random.Range(0, room.team_2.spawnPoints.Count);
+			player.shooter = Instantiate(aiPlayerPrefab, room.team_2.spawnPoints[spawnIdx].position, room.team_2.spawnPoints[spawnIdx].rotation) as GameObject;
 			player.shooter.name = player.name;
 		}
 		
