@@ -288,9 +288,9 @@ public class GameManager : MonoBehaviour
 	{
 		if (myPlayer.shooter)
 		{
-			FPScontroller movement = myPlayer.shooter.GetComponent<FPScontroller>();
-			movement.movement.enableGravity = !enable;
-			movement.flyOn = enable;
+			FPScontroller controller = myPlayer.shooter.GetComponent<FPScontroller>();
+			controller.movement.enableGravity = !enable;
+			controller.flyOn = enable;
 		}
 	}
 
@@ -298,11 +298,11 @@ public class GameManager : MonoBehaviour
 	{
 		if (myPlayer.shooter)
 		{
-			FPScontroller movement = myPlayer.shooter.GetComponent<FPScontroller>();
+			FPScontroller controller = myPlayer.shooter.GetComponent<FPScontroller>();
 			// The values with enable false are the normal walk and run speeds; the cheat doubles
 			// them exactly.
-			movement.movement.WalkSpeed = (enable) ? 13.0f : 6.5f;
-			movement.movement.RunSpeed = (enable) ? 23.0f : 11.5f;
+			controller.movement.WalkSpeed = (enable) ? 13.0f : 6.5f;
+			controller.movement.RunSpeed = (enable) ? 23.0f : 11.5f;
 		}
 	}
 
