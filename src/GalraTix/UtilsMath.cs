@@ -58,15 +58,13 @@ namespace GalraTix
 		public static float AngleDiff(Vector3 fwd, Vector3 targetDir, Vector3 upDir) 
 		{
 			float angle = Vector3.Angle(fwd, targetDir);
-			float angleDiff = angle * AngleDir(fwd, targetDir, upDir);
-			return angleDiff;
+			return angle * AngleDir(fwd, targetDir, upDir);
 		}
 
 		public static float AngleDiff(Vector2 fwd, Vector2 targetDir)
 		{
 			float angle = Vector2.Angle(fwd, targetDir);
-			float angleDiff = angle * AngleDir(fwd, targetDir);
-			return angleDiff;
+			return angle * AngleDir(fwd, targetDir);
 		}
 
 		/// <summary>
